@@ -27,7 +27,7 @@ public class BoardCard : CardObject
 		{
 			// In tool mode obstacles on the card are removed instead of the card itself; only a
 			// card with none is taken.
-			if (config.mummy || config.lians || config.locks != LockColor.Null || config.leafs > 0)
+			if (config.mummy || config.lians || config.locks != LockColor.None || config.leafs > 0)
 			{
 				if (config.mummy)
 				{
@@ -44,7 +44,7 @@ public class BoardCard : CardObject
 					The.gameLogic.OnLiansCollected(liansColor);
 				}
 
-				if (config.locks != LockColor.Null)
+				if (config.locks != LockColor.None)
 				{
 					var lockColor = config.locks;
 					UnlockLockRaw();
@@ -96,7 +96,7 @@ public class BoardCard : CardObject
 		{
 			SoundUtils.PlaySound(SoundFxManager.instance.greenCardTaken);
 		}
-		else if (config.key != KeyColor.Null)
+		else if (config.key != LockColor.None)
 		{
 			SoundUtils.PlaySound(SoundFxManager.instance.keyCardTaken);
 		}
@@ -133,7 +133,7 @@ public class BoardCard : CardObject
 		// The last gold card cannot be taken while blue cards remain.
 		return !isNextCard && (!config.gold || The.gameLogic.leftGoldCards > 1 ||
 		                       The.gameLogic.leftBlueCards == 0) &&
-		       (config.locks == LockColor.Null && config.leafs == 0 && !config.lians && config.visible) &&
+		       (config.locks == LockColor.None && config.leafs == 0 && !config.lians && config.visible) &&
 		       covers.Count == 0;
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Util;
-using TinyAPI;
 
 /// <summary>
 /// Goal of clearing every blue card; it is active only when the level holds blue cards.

@@ -310,6 +310,7 @@ public class CardObject : MonoBehaviour
 
 	public void AddCover(CardObject cardObject) {
 		covers.Add(cardObject);
+		SetGray();
 	}
 
 	public void RemoveCover(BoardCard boardCard) {

@@ -4,7 +4,7 @@ using UnityEngine;
 public class NormalCard : BoardCard
 {
 	/// <summary>
-	/// Cover links are set before base.ManualStart so its Repaint already draws covered cards gray.
+	/// Cover links are set before base.ManualStart; each covered card turns gray as it is covered.
 	/// Only cards placed earlier are checked, so later cards lie on top.
 	/// </summary>
 	public override void ManualStart(CardConfig config1)

@@ -2,6 +2,50 @@ using Leaf;
 using UnityEngine;
 
 /// <summary>
+/// A goal of the level: shown only when the level sets it; it decides win and, by default, loss
+/// when no move is left.
+/// </summary>
+public abstract class WinCheck : MonoBehaviour
+{
+	private bool completed;
+
+	public abstract bool IsSet();
+
+	public abstract bool IsWinningState();
+
+	/// <summary>
+	/// Shows a given count without reading game state.
+	/// </summary>
+	public abstract void SetValues(int v);
+
+	public virtual LostCondition IsLosingState()
+	{
+		if (The.gameLogic.leftCards == 0 && !The.gameLogic.boardCards.Exists(c => c.CanBeActivated()))
+		{
+			return LostCondition.NoMoves;
+		}
+
+		return LostCondition.None;
+	}
+
+	/// <summary>
+	/// The first time the goal is reached its sound plays, unless suppressed.
+	/// </summary>
+	public virtual void Sync(bool suppressCompletion = false)
+	{
+		gameObject.SetActive(IsSet());
+		if (!completed && IsWinningState())
+		{
+			completed = true;
+			if (!suppressCompletion)
+			{
+				SoundUtils.PlaySound(SoundFxManager.instance.goalCompleted);
+			}
+		}
+	}
+}
+
+/// <summary>
 /// Won once the longest run reaches the level's needed run length; inactive when that target is 0.
 /// </summary>
 public class CardsInRowWinCheck : WinCheck

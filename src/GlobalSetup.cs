@@ -1,0 +1,4 @@
+public static class GlobalSetup
+{
+	public static bool alphaAnimations = true;
+}

@@ -1,0 +1,4 @@
+public class GuiBase
+{
+	public static ScreenSizeListener screenManager;
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class ScenesLogic
+{
+	public bool IsSceneLoaded(Scenes scene)
+	{
+		return SceneManager.GetSceneByName(scene.ToString()).isLoaded;
+	}
+}
