@@ -66,7 +66,7 @@ public static class Program
 	/// <summary>
 	/// Steps frames until no card moves and the floating score has flown.
 	/// </summary>
-	static void Settle(GameLogic gameLogic)
+	internal static void Settle(GameLogic gameLogic)
 	{
 		for (int frame = 0; frame < 60 || gameLogic.moveProcessCount > 0; frame++)
 		{
@@ -76,7 +76,7 @@ public static class Program
 
 	static void Print(GameLogic gameLogic, NormalCard[] cards)
 	{
-		Console.WriteLine("Board:");
+		Console.WriteLine("Board, scaled " + gameLogic.board.transform.localScale.x.ToString("0.###") + ":");
 		for (int i = 0; i < cards.Length; i++)
 		{
 			if (gameLogic.boardCards.Contains(cards[i]))
@@ -102,7 +102,7 @@ public static class Program
 	/// <summary>
 	/// A card as drawn: its face or back, gray when its renderer is, and the parts on it.
 	/// </summary>
-	static string Draw(CardObject card)
+	internal static string Draw(CardObject card)
 	{
 		SpriteRenderer face = card.GetComponent<SpriteRenderer>();
 		bool back = card.transform.Find("back") != null;

@@ -173,7 +173,7 @@ public class BoardScaler : MonoBehaviour
 
         foreach (var c in The.gameLogic.boardCards)
         {
-            Vector3 v = c.transform.position;
+            Vector3 v = c.transform.localPosition;
             if (minx > v.x)
             {
                 minx = v.x;

@@ -282,31 +282,25 @@ public class GameLogic : GameLogicAbstract
 	}
 
 	/// <summary>
-	/// Won when some goal is set and every set goal is reached; otherwise lost on the first goal
-	/// that can no longer be reached.
+	/// Won when some goal is set and every set goal is reached; otherwise lost on the first set
+	/// goal that can no longer be reached.
 	/// </summary>
 	public void AfterMove()
 	{
-		bool anySet = false;
-		bool allWon = true;
+		WinCheck[] goals = System.Array.FindAll(winChecks, check => check.IsSet());
 		foreach (WinCheck check in winChecks)
 		{
 			check.Sync();
-			if (check.IsSet())
-			{
-				anySet = true;
-				allWon = allWon && check.IsWinningState();
-			}
 		}
 
-		if (anySet && allWon)
+		if (goals.Length > 0 && System.Array.TrueForAll(goals, check => check.IsWinningState()))
 		{
 			gameEnded = true;
 			Debug.Log("Level won");
 			return;
 		}
 
-		foreach (WinCheck check in winChecks)
+		foreach (WinCheck check in goals)
 		{
 			LostCondition lost = check.IsLosingState();
 			if (lost != LostCondition.None)

@@ -20,6 +20,7 @@ public abstract class UITweener : MonoBehaviour
 		}
 
 		tween.duration = duration;
+		tween.delay = 0f;
 		tween.startTime = -1f;
 		tween.enabled = true;
 		return tween;
