@@ -93,13 +93,12 @@ namespace UnityEngine
 		/// Copies the whole object with its children and components; references inside the copied
 		/// hierarchy point at the copies, and lists are copied rather than shared.
 		/// </summary>
-		public static T Instantiate<T>(T original) where T : Object
+		public static GameObject Instantiate(GameObject original)
 		{
 			Dictionary<object, object> copies = new Dictionary<object, object>();
-			GameObject source = original as GameObject;
-			GameObject copy = Copy((object) source != null ? source : ((Component) (Object) original).gameObject, null, copies);
+			GameObject copy = Copy(original, null, copies);
 
-			foreach (object component in new List<object>(copies.Values))
+			foreach (object component in copies.Values)
 			{
 				if (component is Component && !(component is Transform))
 				{
@@ -114,15 +113,14 @@ namespace UnityEngine
 			}
 
 			Engine.Wake();
-			return (T) copies[original];
+			return copy;
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
-			T copy = Instantiate(original);
-			Transform transform = copy is GameObject ? (copy as GameObject).transform : (copy as Component).transform;
-			transform.position = position;
-			transform.rotation = rotation;
+			GameObject copy = Instantiate(original);
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			return copy;
 		}
 
