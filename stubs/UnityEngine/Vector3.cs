@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float k) { return new Vector3(a.x * k, a.y * k, a.z * k); }
-		public static Vector3 operator *(float k, Vector3 a) { return a * k; }
 		public static Vector3 operator /(Vector3 a, float k) { return new Vector3(a.x / k, a.y / k, a.z / k); }
 
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -43,11 +42,6 @@ namespace UnityEngine
 		{
 			Vector3 d = a - b;
 			return (float) Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
-		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
 		}
 	}
 
