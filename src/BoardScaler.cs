@@ -110,8 +110,7 @@ public class BoardScaler : MonoBehaviour
 
     internal float GetFittingScale()
     {
-        // Queues a deferred resize and returns the current value, which is never assigned here, so
-        // it stays at its initial 1.
+        // Queues a deferred resize and returns the scale of the last resize.
         Resize();
         return FittingScale;
     }
@@ -142,6 +141,13 @@ public class BoardScaler : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
         ProcessResize();
+        ResizeQueued = false;
+    }
+
+    private void OnEnable()
+    {
+        // Deactivation stops a queued resize, and an inactive object starts none, so the flag is
+        // cleared to let the next Resize queue again.
         ResizeQueued = false;
     }
 
@@ -282,5 +288,6 @@ public class BoardScaler : MonoBehaviour
         
         // Only x and y are scaled; z stays 1 so depth ordering is unchanged.
         transform.localScale = scale;
+        FittingScale = k;
     }
 }

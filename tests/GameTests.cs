@@ -197,6 +197,7 @@ public class GameTests
 		Screen.SetResolution(720, 1000, false);
 		Program.Settle(game);
 		Assert.Equal(1.6f, game.board.transform.localScale.x, 4);
+		Assert.Equal(1.6f, game.board.GetFittingScale(), 4);
 	}
 
 	[Fact]
