@@ -75,14 +75,14 @@ public class CardObject : MonoBehaviour
 	/// <summary>
 	/// Must run before any other member, since config, shadow and animate are all set here.
 	/// </summary>
-	public virtual void ManualStart(CardConfig config1)
+	public virtual void ManualStart(CardConfig cardConfig)
 	{
 		animate = GetComponent<Animate>();
 		shadow = transform.Find("Shadow").gameObject;
 		// Picks one of four card-face variants, fixed for the card's lifetime.
 		color = UnityEngine.Random.Range(0, 4);
 
-		config = config1;
+		config = cardConfig;
 
 		// Lock and key colors index their prefab arrays from 1, so a color equal to the array
 		// length is still valid; larger ones are cut down to it.
@@ -111,8 +111,8 @@ public class CardObject : MonoBehaviour
 	/// </summary>
 	public void FlyFromdeckToBoard(float delay) {
 		Vector3 pos = GetTargetPosition();
-		Vector3 po2 = The.gameLogic.Hand.position;
-		transform.localPosition = new Vector3(po2.x, po2.y, pos.z);
+		Vector3 handPosition = The.gameLogic.Hand.position;
+		transform.localPosition = new Vector3(handPosition.x, handPosition.y, pos.z);
 		MoveTo(pos, null, delay, true, true);
 	}
 
@@ -609,8 +609,8 @@ public class CardObject : MonoBehaviour
 		Destroy(mummyObject);
 	}
 
-	public void UnlockLock(LockColor color1) {
-		if (config.locks == color1) {
+	public void UnlockLock(LockColor lockColor) {
+		if (config.locks == lockColor) {
 			UnlockLockRaw();
 		}
 	}

@@ -7,9 +7,9 @@ public class NormalCard : BoardCard
 	/// Cover links are set before base.ManualStart; each covered card turns gray as it is covered.
 	/// Only cards placed earlier are checked, so later cards lie on top.
 	/// </summary>
-	public override void ManualStart(CardConfig config1)
+	public override void ManualStart(CardConfig cardConfig)
 	{
-		config = config1;
+		config = cardConfig;
 
 		foreach (CardObject cardObject in The.gameLogic.boardCards) {
 			if (Overlaps(cardObject)) {
@@ -17,7 +17,7 @@ public class NormalCard : BoardCard
 			}
 		}
 
-		base.ManualStart(config1);
+		base.ManualStart(cardConfig);
 
 		if (config.key != LockColor.None) {
 			The.gameLogic.OnKeyCreated(config.key);

@@ -40,7 +40,7 @@ public class ScoreText : TextAnimation
 
     public void ResettAlpha() {
         if (GlobalSetup.alphaAnimations && alphaAnimations) {
-            float tgtAlpha1 = 0.3f;
+            float effectAlpha = 0.3f;
 
             float from = 0f;
             float to = 1;
@@ -64,7 +64,7 @@ public class ScoreText : TextAnimation
                 twn2.delay = delay;
             }
 
-            var twn3 = TweenLabelEffectAlpha.Begin(textNgui.gameObject, fadeOutTime, tgtAlpha1);
+            var twn3 = TweenLabelEffectAlpha.Begin(textNgui.gameObject, fadeOutTime, effectAlpha);
             twn3.ignoreTimeScale = false;
             twn3.delay = delay;
 
