@@ -272,7 +272,7 @@ public class BoardScaler : MonoBehaviour
 
         // The smaller inverse ratio keeps both axes inside the view. With xRatio 0.4 and yRatio
         // 0.5, k is 2, then capped by MaxScale, 1.6 by default.
-        var k = (float) Math.Min((1/xRatio), (1/yRatio));
+        var k = Math.Min(1/xRatio, 1/yRatio);
 
         if (k > MaxScale.x)
         {

@@ -275,7 +275,7 @@ public class CardObject : MonoBehaviour
 		foreach (KeyValuePair<SpriteRenderer, int> keyValuePair in layers)
 		{
 			if (keyValuePair.Key != null) {
-				keyValuePair.Key.sortingOrder = Mathf.RoundToInt(keyValuePair.Value);
+				keyValuePair.Key.sortingOrder = keyValuePair.Value;
 			}
 		}
 
@@ -301,7 +301,7 @@ public class CardObject : MonoBehaviour
 	protected void CheckPart(bool set, ref GameObject obj, GameObject prefab) {
 		if (set && prefab != null) {
 	        if (obj == null) {
-				obj = NGUITools.AddChild(gameObject, prefab) as GameObject;
+				obj = NGUITools.AddChild(gameObject, prefab);
 			}
 	    } else {
 			Destroy(obj);
@@ -338,7 +338,7 @@ public class CardObject : MonoBehaviour
 				}
 			}
 
-			outside = NGUITools.AddChild(gameObject, GamePrefabs.instance.outside) as GameObject;
+			outside = NGUITools.AddChild(gameObject, GamePrefabs.instance.outside);
 		}
 	}
 
@@ -661,11 +661,11 @@ public class CardObject : MonoBehaviour
 				config.value += config.rotate;
 			}
 			// Values wrap within 2..14: 14 + 1 = 15 becomes 2, and 2 - 1 = 1 becomes 14.
-			if ((int) config.value > 14) {
-				config.value += -13;
+			if (config.value > ValueKind.Ace) {
+				config.value -= 13;
 			}
-			if ((int) config.value < 2) {
-				config.value += +13;
+			if (config.value < ValueKind.Two) {
+				config.value += 13;
 			}
 
 			Repaint();

@@ -42,29 +42,27 @@ public class ScoreText : TextAnimation
         if (GlobalSetup.alphaAnimations && alphaAnimations) {
             float effectAlpha = 0.3f;
 
-            float from = 0f;
             float to = 1;
 
             float toAlpha = 0f;
 
             textNgui.alpha = to;
 
-            float fadeOutTime = FadeOutTime;
             // The fade starts so that it finishes at the end of animDuration.
-            float delay = animDuration - fadeOutTime;
+            float delay = animDuration - FadeOutTime;
 
-            var twn1 = TweenAlpha.Begin(textNgui.gameObject, fadeOutTime, toAlpha);
+            var twn1 = TweenAlpha.Begin(textNgui.gameObject, FadeOutTime, toAlpha);
             twn1.ignoreTimeScale = false;
             twn1.from = to;
             twn1.delay = delay;
 
             if (back != null) {
-                var twn2 = TweenAlpha.Begin(back.gameObject, fadeOutTime, toAlpha);
+                var twn2 = TweenAlpha.Begin(back.gameObject, FadeOutTime, toAlpha);
                 twn2.ignoreTimeScale = false;
                 twn2.delay = delay;
             }
 
-            var twn3 = TweenLabelEffectAlpha.Begin(textNgui.gameObject, fadeOutTime, effectAlpha);
+            var twn3 = TweenLabelEffectAlpha.Begin(textNgui.gameObject, FadeOutTime, effectAlpha);
             twn3.ignoreTimeScale = false;
             twn3.delay = delay;
 
